@@ -39,9 +39,7 @@ namespace CommonUtils.Managers.Pop_UpCloser
                 // Reload first so the duplicate check runs against the file as it is on disk now,
                 // not a stale copy.
                 UpdateConfigInfo();
-                // Nothing is added when the expand list is empty, so the expand file must already
-                // hold at least one entry before new ones can be saved.
-                if (BlackFrm_expandList != null && BlackFrm_expandList.Count > 0)
+                if (BlackFrm_expandList != null)
                 {
                     // An entry counts as a duplicate on class name and title only; a new entry
                     // that differs just in its feature texts is not saved.
