@@ -13,27 +13,20 @@ namespace Tests
 {
     public class PopUpCloserTests
     {
-        static readonly string Dir = Path.Combine(Path.GetTempPath(), "PopUpCloserTests-" + Guid.NewGuid());
+        static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "PopUpCloserTests-" + Guid.NewGuid())).FullName;
 
-        // Pop_UpCloserXmlConfigHelper loads its lists at type load, so the paths point at this
-        // test's own files before it is first touched.
+        // The helper loads its lists at type load, so the paths point at this test's own files first.
         static PopUpCloserTests()
         {
-            Directory.CreateDirectory(Dir);
-            CloseWinFrmConfigPath.WhiteListFrmTxtPath = Write("WhiteList.xml", Entry("", "") + Entry("", "Kept"));
+            CloseWinFrmConfigPath.WhiteListFrmTxtPath = Write("WhiteList.xml", "<CloseFrmInfo /><CloseFrmInfo><WindowName>Kept</WindowName></CloseFrmInfo>");
             CloseWinFrmConfigPath.BlackListFrmTxtPath = Write("BlackList.xml", "");
             CloseWinFrmConfigPath.BlackListFrm_expandTxtPath = Write("BlackList-expand.xml", "");
-        }
-
-        static string Entry(string className, string windowName)
-        {
-            return "<CloseFrmInfo><ClassName>" + className + "</ClassName><WindowName>" + windowName + "</WindowName></CloseFrmInfo>";
         }
 
         static string Write(string name, string entries)
         {
             string path = Path.Combine(Dir, name);
-            File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\"?><FrmInfoXml>" + entries + "</FrmInfoXml>");
+            File.WriteAllText(path, "<FrmInfoXml>" + entries + "</FrmInfoXml>");
             return path;
         }
 
@@ -47,7 +40,7 @@ namespace Tests
         public void UpdateConfigInfoReloadsChangedFile()
         {
             Assert.Empty(Pop_UpCloserXmlConfigHelper.BlackFrmList);
-            Write("BlackList.xml", Entry("Cls", "Added"));
+            Write("BlackList.xml", "<CloseFrmInfo><ClassName>Cls</ClassName></CloseFrmInfo>");
             Pop_UpCloserXmlConfigHelper.UpdateConfigInfo();
             Assert.Equal("Cls", Pop_UpCloserXmlConfigHelper.BlackFrmList.Single().ClassName);
         }
