@@ -73,11 +73,17 @@ namespace TorsaZo.Models
                         Logger.Log(LogLevel.INFO, "DLL was loaded");
                     }
 
-                    // FreeLibrary is skipped when ValidateMachine throws, and the exception is
+                    // The library is freed even when ValidateMachine throws, and the exception is
                     // reported as a general failure below.
-                    bool machineIsValid = ValidateMachine(pHookLib, iProData);
-
-                    Win32NativeApi.FreeLibrary(pHookLib);
+                    bool machineIsValid;
+                    try
+                    {
+                        machineIsValid = ValidateMachine(pHookLib, iProData);
+                    }
+                    finally
+                    {
+                        Win32NativeApi.FreeLibrary(pHookLib);
+                    }
 
                     if (!machineIsValid)
                     {
