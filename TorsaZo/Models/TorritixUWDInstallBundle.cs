@@ -133,8 +133,8 @@ namespace TorsaZo.Models
                     hookLogFile += "_PreInstallHook.log";
                 }
                 // Call ValidateMachine function to validate this machine
-                var ValidateMachine = (PreInstallHook)Marshal.GetDelegateForFunctionPointer(pValidateMachine, typeof(PreInstallHook));
-                UInt32 brv = ValidateMachine(iProData, hookLogFile, ref isMachineValidated);
+                var validateMachine = (PreInstallHook)Marshal.GetDelegateForFunctionPointer(pValidateMachine, typeof(PreInstallHook));
+                UInt32 brv = validateMachine(iProData, hookLogFile, ref isMachineValidated);
                 Logger.Log(LogLevel.INFO, string.Format("brv = {0}", brv));
                 Logger.Log(LogLevel.INFO, string.Format("isMachineValidated = {0}", isMachineValidated));
                 // Both a zero return code and a set flag are needed; either one alone counts as

@@ -107,11 +107,11 @@ namespace CommonUtils.Managers.Pop_UpCloser
                     WhiteFrmList = GetFrmInfoXml(CloseWinFrmConfigPath.WhiteListFrmTxtPath);
                 }
 
-               string WhiteListFrmMD5Blank = CommonUtils.Tools.MD5Tools.MD5(CloseWinFrmConfigPath.BlackListFrmTxtPath);
+               string BlackListFrmMD5Current = CommonUtils.Tools.MD5Tools.MD5(CloseWinFrmConfigPath.BlackListFrmTxtPath);
                 
-                if (WhiteListFrmMD5Blank != BlackListFrmMD5)
+                if (BlackListFrmMD5Current != BlackListFrmMD5)
                 {
-                    BlackListFrmMD5 = WhiteListFrmMD5Blank;
+                    BlackListFrmMD5 = BlackListFrmMD5Current;
                     BlackFrmList = GetFrmInfoXml(CloseWinFrmConfigPath.BlackListFrmTxtPath);
                 }
 
@@ -134,19 +134,19 @@ namespace CommonUtils.Managers.Pop_UpCloser
         /// <returns></returns>
         public static List<CloseFrmInfo> GetFrmInfoXml(string path)
         {
-            List<CloseFrmInfo> FrmInfoWhitelist = new List<CloseFrmInfo>();
+            List<CloseFrmInfo> FrmInfoList = new List<CloseFrmInfo>();
             try
             {
                  // Entries with both class name and window name empty are dropped, since they
                  // would match any window.
-                 FrmInfoWhitelist = CommonUtils.Tools.XmlTools.XmlDeserialize<Pop_UpCloserXml>(CommonUtils.Tools.TxtTools.ReadTxTContent(path)).FrmInfo.Where(a => !string.IsNullOrEmpty(a.ClassName) || !string.IsNullOrEmpty(a.WindowName)).ToList();
+                 FrmInfoList = CommonUtils.Tools.XmlTools.XmlDeserialize<Pop_UpCloserXml>(CommonUtils.Tools.TxtTools.ReadTxTContent(path)).FrmInfo.Where(a => !string.IsNullOrEmpty(a.ClassName) || !string.IsNullOrEmpty(a.WindowName)).ToList();
             }
             catch (Exception ex)
             {
 
                 throw ex;
             }
-            return FrmInfoWhitelist;
+            return FrmInfoList;
         }
 
 
