@@ -120,7 +120,7 @@ namespace TorsaZo.Models
             {
                 Logger.Log(LogLevel.INFO, "Validating machine...");
                 bool isMachineValidated = false;
-                string hookLogFile = EngineWrapper.GetStringVariable("WixBundleLog"); ;
+                string hookLogFile = EngineWrapper.GetStringVariable("WixBundleLog");
                 // The hook log sits beside the bundle log, for example "Setup.log" becomes
                 // "Setup_PreInstallHook.log"; a name without a dot just gets the suffix.
                 int marker = hookLogFile.LastIndexOf(".");

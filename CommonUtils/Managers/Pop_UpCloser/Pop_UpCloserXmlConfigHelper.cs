@@ -202,8 +202,7 @@ namespace CommonUtils.Managers.Pop_UpCloser
             try
             {
                 List<WindowItem> windowItemList = WindowTools.BuildTree(Handle);
-                // The true flag and the 0 are passed to WindowTools.FindList as they are; its
-                // matching rules decide how title and class compare.
+                // Exact title and class (an empty one matches any), among the handle's direct children.
                 return WindowTools.FindList(windowItemList, txt, classname, true, 0);
             }
             catch (Exception ex)
